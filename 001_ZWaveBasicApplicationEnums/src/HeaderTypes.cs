@@ -1,0 +1,14 @@
+namespace ZWave.BasicApplication.Enums
+{
+  /// <summary>
+  /// Values match the header bytes on the wire, so changing them breaks frame parsing.
+  /// </summary>
+  public enum HeaderTypes
+  {
+    Unknown = 0,
+    StartOfFrame = 1,
+    Acknowledge = 6,
+    NotAcknowledged = 21, // 0x00000015
+    Can = 24, // 0x00000018
+  }
+}

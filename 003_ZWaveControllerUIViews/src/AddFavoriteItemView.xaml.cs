@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using ZWaveControllerUI.ViewModels;
+using System.IO.Ports;
+using ZWave;
+using ZWave.BasicApplication.Enums;
+using ZWave.BasicApplication.ApplicationCommandHandlers;
+using ZWave.Xml.Application;
+using ZWave.Enums;
+using System.Xml.Serialization;
+using MaterialDesignThemes.Wpf;
+using ZWaveControllerUI.Views.Editors;
+namespace ZWaveControllerUI.Views {
+	/// <summary>
+	/// AddFavoriteItemView.xaml 的交互逻辑
+	/// </summary>
+	public partial class AddFavoriteItemView : UserControl {
+		/// <summary>
+		/// Code-behind for the add-favourite panel; layout and bindings live in the XAML, so this
+		/// class only builds the visual tree.
+		/// </summary>
+		public AddFavoriteItemView() {
+			// Must run first in the constructor, since named XAML elements stay null until it
+			// loads the markup.
+			InitializeComponent();
+		}
+	}
+}
