@@ -1,15 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using ZWaveControllerUI.ViewModels;
 using System.IO.Ports;
 using ZWave;
 using ZWave.BasicApplication.Enums;
-using ZWave.BasicApplication.ApplicationCommandHandlers;
-using ZWave.Xml.Application;
-using ZWave.Enums;
 using System.Xml.Serialization;
-using MaterialDesignThemes.Wpf;
-using ZWaveControllerUI.Views.Editors;
 namespace ZWaveControllerUI.Views {
 	/// <summary>
 	/// AddFavoriteItemView.xaml 的交互逻辑
