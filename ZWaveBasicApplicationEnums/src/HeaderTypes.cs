@@ -8,7 +8,7 @@ namespace ZWave.BasicApplication.Enums
     Unknown = 0,
     StartOfFrame = 1,
     Acknowledge = 6,
-    NotAcknowledged = 21, // 0x00000015
-    Can = 24, // 0x00000018
+    NotAcknowledged = 0x15,
+    Can = 0x18,
   }
 }
