@@ -51,13 +51,11 @@ namespace ZWaveController.ViewControllers
                 // different instances from the ones the view model holds.
                 var dataSources = e.NewItems.Cast<IDataSource>();
                 var viewDataSources = new List<DataSourcesFlowItem>();
-                foreach (var viewDataSource in dataSources)
+                foreach (var dataSource in dataSources)
                 {
-                    var source = new DataSourcesFlowItem(viewDataSource);                    
-                    viewDataSources.Add(source);
+                    viewDataSources.Add(new DataSourcesFlowItem(dataSource));
                 }
-                var eventArgs = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, viewDataSources);
-                DataSourceCollectionChanged(eventArgs);
+                DataSourceCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, viewDataSources));
                 return;
             }
             if (e.Action == NotifyCollectionChangedAction.Remove)
@@ -66,13 +64,11 @@ namespace ZWaveController.ViewControllers
                 // by reference.
                 var dataSources = e.OldItems.Cast<IDataSource>();
                 var viewDataSources = new List<DataSourcesFlowItem>();
-                foreach (var viewDataSource in dataSources)
+                foreach (var dataSource in dataSources)
                 {
-                    var source = new DataSourcesFlowItem(viewDataSource);
-                    viewDataSources.Add(source);
+                    viewDataSources.Add(new DataSourcesFlowItem(dataSource));
                 }
-                var eventArgs = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, viewDataSources); 
-                DataSourceCollectionChanged(eventArgs);
+                DataSourceCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, viewDataSources));
             }
         }
 
